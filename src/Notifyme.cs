@@ -45,3 +45,11 @@ public class Notifyme : MonoBehaviour {
 	void Start () {
 	}
 }
+
+public static class NotifymeExtensions {
+
+	public static string toLetters(this int number)
+	{
+		return Notifyme.toLetters(number);
+	}
+}

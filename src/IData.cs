@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a class that holds the game's saved data.
+/// </summary>
+public interface IData
+{
+}

@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test plays a new session of the console host on its own PlayerPrefs file, with its output captured.
+/// </summary>
+public abstract class HostTest : IDisposable
+{
+    protected readonly StringWriter output = new StringWriter();
+    readonly TextWriter console = Console.Out;
+
+    protected HostTest()
+    {
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
+        SaveData.isNewGame = SaveData.adSeen = SaveData.logoSeen = SaveData.muteSound = SaveData.muteSfx = false;
+        Engine.Reset();
+        Console.SetOut(output);
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        File.Delete(Environment.GetEnvironmentVariable("PLAYERPREFS_FILE"));
+    }
+
+    /// <summary>Starts the host at the main menu, seeded, and plays the commands.</summary>
+    protected void Start(params string[] commands)
+    {
+        Host.Start(1);
+        Play(commands);
+    }
+
+    /// <summary>Starts the host and enters the game from the main menu's start button.</summary>
+    protected void StartGame(params string[] commands) => Start(new[] { "click startGameButton" }.Concat(commands).ToArray());
+
+    protected void Play(params string[] commands)
+    {
+        foreach (var c in commands) Host.Run(c);
+    }
+
+    protected static string Text(string name) =>
+        Engine.Components<Text>().Last(t => t.name == name && t.gameObject.activeInHierarchy).text;
+
+    protected static Button Button(string name) => Engine.Components<Button>().Last(b => b.name == name);
+
+    protected static Vector3 Hero => Scenes.hero.transform.position;
+
+    protected static bool Green(Button b) => b.colors.normalColor == new Color(0.7f, 0.9f, 0.7f);
+}
