@@ -193,8 +193,8 @@ public static class Scenes
         Tile("Walkaton", hub.transform, 4, -313, "Walkaton", false, true);
         MakeEnemy("Scarecrow", hub.transform, 9, -313, "Scarecrow", "Scarecrow", 0, 10, food, xpGainText.gameObject);
         container.wall8 = MakeWall("wall8", hub.transform, 6, -314, null).gameObject;
-        container.golomb = MakeEnemy("golomb", hub.transform, 6, -315, "Golomb", "Golomb", 20, 300, food, xpGainText.gameObject).gameObject;
-        container.golomb2 = MakeEnemy("golomb2", hub.transform, 8000, -8000, "Golomb2", "Golomb2", 40, 3000, food, xpGainText.gameObject).gameObject;
+        container.golomb = MakeEnemy("golomb", hub.transform, 6, -315, "Golomb", "Golomb", 5, 50, food, xpGainText.gameObject).gameObject;
+        container.golomb2 = MakeEnemy("golomb2", hub.transform, 8000, -8000, "Golomb2", "Golomb2", 5, 100, food, xpGainText.gameObject).gameObject;
         container.wall30 = MakeWall("wall30", hub.transform, 9, -314, null).gameObject;
         MakeWall("DestructibleWall", hub.transform, 3, -314, null);
         Tile("StairsUp", hub.transform, 6, -312, "StairsUp", false, true);

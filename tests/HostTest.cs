@@ -51,5 +51,28 @@ public abstract class HostTest : IDisposable
 
     protected static Vector3 Hero => Scenes.hero.transform.position;
 
+    /// <summary>Walks from the hub's start to its entrance; wall10 is down from level 1 on.</summary>
+    protected void EnterDungeon() => Play("left", "left", "left", "left", "left", "left");
+
+    /// <summary>The live objects with that tag under the active level.</summary>
+    protected static GameObject[] Tagged(string tag) =>
+        (Scenes.hub.activeSelf ? Scenes.hub : Scenes.dungeon).GetComponentsInChildren<Transform>()
+            .Select(t => t.gameObject).Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
+
+    protected static void Place(GameObject g, float x, float y) => g.transform.position = new Vector3(x, y, 0);
+
+    /// <summary>Takes the walls inside the board away, so that enemies walk straight.</summary>
+    protected static void ClearWalls()
+    {
+        foreach (var g in Tagged("DestructibleWall").Concat(Tagged("Untagged").Where(g => g.name == "innerWall"))) g.SetActive(false);
+    }
+
+    /// <summary>Puts the enemy next to the hero at (0,0) and attacks it until it dies.</summary>
+    protected void Fight(Enemy enemy)
+    {
+        Place(enemy.gameObject, 1, 0);
+        for (int i = 0; i < 50 && !enemy.imDead; i++) Play("right");
+    }
+
     protected static bool Green(Button b) => b.colors.normalColor == new Color(0.7f, 0.9f, 0.7f);
 }
