@@ -62,7 +62,7 @@ public class Palace : MonoBehaviour
 	public void SetPalaceStats ()
 	{
 		generateAmount = upgrades.generateAmountList [upgrades.generateAmount];
-		generateTime = upgrades.generateTimeList [upgrades.generateJamTime];
+		generateTime = upgrades.generateTimeList [upgrades.generateTime];
 		
 		generateJamAmount = upgrades.generateJamAmountList [upgrades.generateJamAmount];
 		generateJamTime = upgrades.generateJamTimeList [upgrades.generateJamTime];
