@@ -19,6 +19,7 @@ public abstract class HostTest : IDisposable
     {
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
         SaveData.isNewGame = SaveData.adSeen = SaveData.logoSeen = SaveData.muteSound = SaveData.muteSfx = false;
+        Application.isMobilePlatform = false;
         Engine.Reset();
         Console.SetOut(output);
     }
