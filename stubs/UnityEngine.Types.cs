@@ -15,7 +15,6 @@ namespace UnityEngine
         public static float SqrMagnitude(Vector2 v) => v.x * v.x + v.y * v.y;
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
-        public override string ToString() => $"({x}, {y})";
     }
 
     public struct Vector3
@@ -214,8 +213,8 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        internal string state;
-        public bool IsName(string name) => state == name;
+        /// <summary>No state is ever entered here.</summary>
+        public bool IsName(string name) => false;
     }
 
     /// <summary>No animation controller plays here: triggers are recorded and no state is ever entered.</summary>
