@@ -47,7 +47,7 @@ public static class Host
         }
     }
 
-    public static void Wait(float seconds)
+    static void Wait(float seconds)
     {
         for (int i = (int)Math.Round(seconds / Engine.step); i > 0; i--) Engine.Frame();
     }
@@ -78,7 +78,7 @@ public static class Host
     }
 
     /// <summary>The active texts and buttons, the hero's position and the tagged objects of the active level.</summary>
-    public static void Show()
+    static void Show()
     {
         foreach (var t in Engine.Components<Text>().Where(t => t.gameObject.activeInHierarchy))
             Console.WriteLine("text " + t.name + ": " + t.text.Replace("\n", " | "));

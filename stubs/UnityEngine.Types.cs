@@ -36,11 +36,11 @@ namespace UnityEngine
         public override string ToString() => $"({x}, {y}, {z})";
     }
 
+    /// <summary>Nothing is drawn here, so a rotation carries no value.</summary>
     public struct Quaternion
     {
-        public float angle;
         public static Quaternion identity => new Quaternion();
-        public static Quaternion Euler(float x, float y, float z) => new Quaternion { angle = z };
+        public static Quaternion Euler(float x, float y, float z) => new Quaternion();
     }
 
     public struct Color
