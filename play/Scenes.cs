@@ -99,8 +99,20 @@ public static class Scenes
         return e;
     }
 
+    /// <summary>The sound manager that each scene with the top menu holds; a copy from an earlier scene destroys itself.</summary>
+    static void SoundManagerObject()
+    {
+        var soundObject = Go("SoundManager", null, 0, 0, "Untagged", typeof(SoundManager));
+        var sound = soundObject.GetComponent<SoundManager>();
+        sound.efxSource = soundObject.AddComponent<AudioSource>();
+        sound.footStepsSource = soundObject.AddComponent<AudioSource>();
+        sound.musicSource = soundObject.AddComponent<AudioSource>();
+        sound.musicSource.clip = new AudioClip { name = "music" };
+    }
+
     static void MainMenuScene()
     {
+        SoundManagerObject();
         var canvas = Ui("myCanvas", null);
         var top = TopMenuObject(canvas.transform);
         var menu = Ui("MainMenu", canvas.transform, typeof(MainMenu)).GetComponent<MainMenu>();
@@ -135,12 +147,7 @@ public static class Scenes
     static void GameScene()
     {
         // Managers, created first so that their Start runs first.
-        var soundObject = Go("SoundManager", null, 0, 0, "Untagged", typeof(SoundManager));
-        var sound = soundObject.GetComponent<SoundManager>();
-        sound.efxSource = soundObject.AddComponent<AudioSource>();
-        sound.footStepsSource = soundObject.AddComponent<AudioSource>();
-        sound.musicSource = soundObject.AddComponent<AudioSource>();
-        sound.musicSource.clip = new AudioClip { name = "music" };
+        SoundManagerObject();
         var swingObject = Go("SwingManager", null, 0, 0, "Untagged", typeof(SwingManager));
         swingObject.GetComponent<SwingManager>().efxSource = swingObject.AddComponent<AudioSource>();
         var gm = Go("GameManager", null, 0, 0, "Untagged", typeof(GameManager)).GetComponent<GameManager>();

@@ -174,7 +174,14 @@ public class CastleTests : HostTest
     [Fact]
     public void TheTopMenuMutesSoundsAndReturnsToTheMenu()
     {
-        StartGame("click sfxButton");
+        Start("click musicButton");
+        Assert.True(SaveData.muteSound);
+        Assert.Equal(0.3f, Button("musicButton").GetComponent<UnityEngine.UI.Image>().color.a);
+        var menuSound = SoundManager.instance;
+        Play("click musicButton", "click startGameButton", "click sfxButton");
+        Assert.False(SaveData.muteSound);
+        Assert.Same(menuSound, Engine.Components<SoundManager>().Single());
+        Assert.DoesNotContain("Exception", output.ToString());
         Assert.True(SaveData.muteSfx);
         Assert.Equal(0.3f, Button("sfxButton").GetComponent<UnityEngine.UI.Image>().color.a);
         Play("click sfxButton", "click musicButton");
