@@ -162,7 +162,7 @@ public static class Scenes
         var canvas = Ui("Canvas", null);
         var questsPanel = Ui("questsPanel", canvas.transform, typeof(Quests));
         var quests = questsPanel.GetComponent<Quests>();
-        var palace = Tile("palace", hub.transform, 7, -313, "Palace", false, true, typeof(Palace)).GetComponent<Palace>();
+        var palace = Tile("palace", container.transform, 7, -313, "Palace", false, true, typeof(Palace)).GetComponent<Palace>();
         var top = TopMenuObject(canvas.transform);
         var upgrades = Go("Upgrades", null, 0, 0, "Untagged", typeof(Upgrades)).GetComponent<Upgrades>();
 

@@ -77,6 +77,12 @@ public class CastleTests : HostTest
         Assert.Equal("Flour: 1", Text("jamsText"));
         Assert.Equal(2, Engine.Components<Palace>().Single().generateTime);
         Assert.Equal("XP: 2.00k", Text("xpPointsText"));
+        EnterDungeon();
+        Play("wait 40");
+        Assert.Equal("XP: 2.46k", Text("xpPointsText"));
+        Play("left", "wait 40");
+        Assert.True(Scenes.hub.activeSelf);
+        Assert.Equal("XP: 2.86k", Text("xpPointsText"));
     }
 
     [Fact]
