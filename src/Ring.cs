@@ -23,7 +23,7 @@ public class Ring {
     /// </summary>
     public void GenerateStats()
     {
-        damageAdd = Random.Range(SaveData.currentLevel - 3, (SaveData.currentLevel * 2));
+        damageAdd = Random.Range(Mathf.Max(0, SaveData.currentLevel - 3), (SaveData.currentLevel * 2));
 
         if (SaveData.currentLevel > 15)
         {

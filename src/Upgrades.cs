@@ -442,11 +442,10 @@ public class Upgrades : MonoBehaviour
 			if(!TryToBuy(healthCost, healthCostList)) {return;}
 			healthAmount += 1;
 			healthCost += 1;
-			// The player's health is set from the list entry at the new level plus the quest
-			// bonus.
-			player.health = healthAmountList[healthAmount] + Quests.instance.healthToAdd;
-			// The slider is given the list value without the extra quest bonus that player.health
-			// receives.
+			// The player's health is set from the list entry at the new level, which already holds
+			// the quest bonus.
+			player.health = healthAmountList[healthAmount];
+			// The slider is given the same list value as the new maximum.
 			GameManager.instance.setPlayerHealthSlider(healthAmountList[healthAmount]);
 			SaveData.healthAmount = healthAmount;
 			player.updateHealthText();
@@ -593,8 +592,9 @@ public class Upgrades : MonoBehaviour
 		// therefore picked from 10 up to about 39.
 		tempWeaponDamageValueLow = (int)Random.Range (SaveData.currentLevel, SaveData.currentLevel + Mathf.Pow(SaveData.currentLevel,1.3f) * tempWeaponDamage/(weaponDamageList.Length/3));
 		// The high value is rolled from the low value up to quality times level, excluding the
-		// top. For level 10 and quality 6 the upper bound is 60.
-		tempWeaponDamageValueHigh = Random.Range (tempWeaponDamageValueLow, tempWeaponDamage * SaveData.currentLevel); 
+		// top. For level 10 and quality 6 the upper bound is 60. A top at or below the low value
+		// gives the low value.
+		tempWeaponDamageValueHigh = Random.Range (tempWeaponDamageValueLow, Mathf.Max (tempWeaponDamageValueLow, tempWeaponDamage * SaveData.currentLevel)); 
 		Debug.Log (tempWeaponDamage *   SaveData.currentLevel);
 		Debug.Log (tempWeaponDamageValueLow);
 		if (magic == true) {

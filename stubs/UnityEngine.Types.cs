@@ -64,6 +64,8 @@ namespace UnityEngine
         public static float Floor(float f) => (float)Math.Floor(f);
         public static float Abs(float f) => Math.Abs(f);
         public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
+        public static int Max(int a, int b) => Math.Max(a, b);
+        public static int Min(int a, int b) => Math.Min(a, b);
     }
 
     public static class Random
