@@ -63,9 +63,9 @@ public class LevelContainer : MonoBehaviour {
 
 		var randomFloors = GameObject.FindGameObjectsWithTag ("RandomFloor");
 		foreach (var g in randomFloors) {
-			// Random.Range with int arguments excludes the upper bound, so with Length - 1 as the
-			// bound the last entry of floors is never picked.
-			g.GetComponent<SpriteRenderer>().sprite=floors [UnityEngine.Random.Range(0, floors.Length - 1)].GetComponent<SpriteRenderer>().sprite;
+			// Random.Range with int arguments excludes the upper bound, so with Length as the bound
+			// every entry of floors can be picked.
+			g.GetComponent<SpriteRenderer>().sprite=floors [UnityEngine.Random.Range(0, floors.Length)].GetComponent<SpriteRenderer>().sprite;
 		}
 
 
@@ -295,12 +295,13 @@ public class LevelContainer : MonoBehaviour {
 		TryToChangeUpgradeColor (upgrades.CheckPrice (upgrades.generateIdleCost, upgrades.generateIdleCostList), idleButton);
 
 
-		// The bake button is only ever set to green here, never back to white, so it stays green
-		// after jams drop below 10 until something else resets it.
+		// The bake button is green while there are at least 10 jams for a craft, and white below.
 		if (SaveData.playerJams > 9) {
 			
 			TryToChangeUpgradeColor (true, bakeButton);
 
+		} else {
+			TryToChangeUpgradeColor (false, bakeButton);
 		}
 	}
 

@@ -184,7 +184,7 @@ public class Player : MovingObject
 		GameManager.instance.setPlayerHealthSlider (0);
 	}
 	
-	private void onDisable ()
+	private void OnDisable ()
 	{
 		GameManager.instance.playerXP = playerXP;
 	}
@@ -295,8 +295,8 @@ public class Player : MovingObject
 
 		}
 		// Healing is applied before the target's tag is checked, so it still happens when the
-		// method returns early below.
-		health += healAmount;
+		// method returns early below. It stops at maxHealth.
+		health = Mathf.Min (health + healAmount, maxHealth);
 		updateHealthText ();
 
 		if (component.tag == "DestructibleWall") {
@@ -540,12 +540,12 @@ public class Player : MovingObject
 		// Quest condition 0 counts every step, and condition 4 counts steps made while a Walkaton
 		// is active.
 		Quests.instance.conditions [0]++;
-		Quests.instance.RefreshQuests ();
-		Quests.instance.saveQuestsParams ();
 		
 		if (walkatonIsActive) {
 			Quests.instance.conditions [4]++;
 		}
+		Quests.instance.RefreshQuests ();
+		Quests.instance.saveQuestsParams ();
 		
 		//gaining XP
 
@@ -638,9 +638,6 @@ public class Player : MovingObject
 	public void updateXP (long earnXP)
 	{
 
-		// The upgrade check runs before this gain is added, so it sees the previous total.
-		GameObject.FindGameObjectWithTag ("levelContainer").GetComponent<LevelContainer>().CheckPossibleUpgrades ();
-		
 		playerXP += earnXP;
 
 		string letteredXp = Notifyme.toLetters (playerXP);
@@ -657,6 +654,8 @@ public class Player : MovingObject
 		// The total is saved on every call, including calls with 0.
 		SaveData.playerXP = playerXP;
 		SaveData.SaveLong ();
+		// The upgrade check runs after the new total is saved, so it sees this gain.
+		GameObject.FindGameObjectWithTag ("levelContainer").GetComponent<LevelContainer>().CheckPossibleUpgrades ();
 		
 	}
 }

@@ -29,15 +29,15 @@ public class TopMenu : MonoBehaviour
             musicButton.GetComponent<Image>().color = tempColor1;
         }
 
-        if (SaveData.muteSound == true)
+        if (SaveData.muteSfx == true)
         {
             Color tempColor = sfxButton.GetComponent<Image>().color;
 
             tempColor.a = 0.3f;
 
-            musicButton.GetComponent<Image>().color = tempColor;
+            sfxButton.GetComponent<Image>().color = tempColor;
 
-            SaveData.muteSound = true;
+            SaveData.muteSfx = true;
         }
 
     }
