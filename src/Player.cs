@@ -455,6 +455,7 @@ public class Player : MovingObject
 			if (SaveData.palaceIsRunning != 1) {
 				palace.GetComponent<Palace> ().PalaceGo ();
 				SaveData.palaceIsRunning = 1;
+				SaveData.SaveMe ();
 			}
 			
 		}
@@ -516,13 +517,15 @@ public class Player : MovingObject
 
 
 	/// <summary>
-	/// Unlike updateXP, this does not write SaveData.playerXP and shows no gain text at the hero.
+	/// Unlike updateXP, this shows no gain text at the hero.
 	/// </summary>
 	public void PalaceUpdateXP (long pointsAmount)
 	{
 		playerXP += pointsAmount;
 			
 		xpPointsText.text = "XP: " + Notifyme.toLetters(playerXP);
+		SaveData.playerXP = playerXP;
+		SaveData.SaveLong ();
 		
 		GameObject.FindGameObjectWithTag ("levelContainer").GetComponent<LevelContainer>().CheckPossibleUpgrades ();
 

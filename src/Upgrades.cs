@@ -146,6 +146,7 @@ public class Upgrades : MonoBehaviour
 		SaveData.weaponDamageValueHigh = weaponDamageValueHigh;
 
 		SaveData.weaponLevel = SaveData.currentLevel;
+		SaveData.SaveMe ();
 
 		// Speed index 0 (slow) attacks every 0.8 and every other speed every 0.6. The check for
 		// values above 3 sets the same 0.6 as the default.

@@ -59,12 +59,13 @@ public class CastleTests : HostTest
         Assert.True(Green(Button("generateXpButton")));
         Play("wait 3.5");
         Assert.Equal("XP: 620", Text("xpPointsText"));
+        Assert.Equal("620", PlayerPrefs.GetString("playerXP"));
+        Assert.Equal(1, PlayerPrefs.GetInt("palaceIsRunning"));
         Play("click generateXpButton");
         Assert.Contains("20 xp</color> per <color=black>4 seconds", Text("upgradeDescriptionText"));
         Play("click primaryUpgrade");
         Assert.Equal(25, Engine.Components<Palace>().Single().generateAmount);
         Assert.Equal("GENERATE XP L:1", Text("bakeXPText"));
-        Assert.Equal(1, PlayerPrefs.GetInt("palaceIsRunning"));
     }
 
     [Fact]
@@ -99,6 +100,7 @@ public class CastleTests : HostTest
         Play("click TakeWeapon");
         Assert.False(upgrades.newWeapon.gameObject.activeSelf);
         Assert.Equal(upgrades.tempWeaponDamageValueLow, SaveData.weaponDamageValueLow);
+        Assert.Equal(upgrades.weaponDamageValueLow, PlayerPrefs.GetInt("weaponDamageValueLow"));
         Assert.Equal("D: " + upgrades.weaponDamageValueLow + "-" + upgrades.weaponDamageValueHigh, Text("damageText"));
         Assert.Equal(upgrades.weaponSpeed == 0 ? 0.8f : 0.6f, Scenes.hero.attackRate);
         Play("click primaryUpgrade", "click ScrapWeapon");
