@@ -99,7 +99,7 @@ public class DungeonLevel : MonoBehaviour
                 GameObject toInstantiate = floorTiles[Random.Range(0, floorTiles.Length)];
 
                 // Floor cells and the left edge keep this identity rotation.
-                Quaternion rotareton = Quaternion.identity;
+                Quaternion rotation = Quaternion.identity;
                 //Check if we current position is at board edge, if so choose a random outer wall prefab from our array of outer wall tiles.
                 if (x == -1 || x == columns || y == -1 || y == rows)
                 {
@@ -107,23 +107,23 @@ public class DungeonLevel : MonoBehaviour
                     // The four corners share one prefab. Only the rotation differs between them.
                     if (x == -1 && y == rows)
                     {
-                        (toInstantiate) = outerWallsCorners[0];
-                        rotareton = Quaternion.Euler(0f, 0f, 0f);
+                        toInstantiate = outerWallsCorners[0];
+                        rotation = Quaternion.Euler(0f, 0f, 0f);
                     }
                     else if (x == columns && y == rows)
                     {
-                        (toInstantiate) = outerWallsCorners[0];
-                        rotareton = Quaternion.Euler(0f, 0f, 270f);
+                        toInstantiate = outerWallsCorners[0];
+                        rotation = Quaternion.Euler(0f, 0f, 270f);
                     }
                     else if (x == -1 && y == -1)
                     {
-                        (toInstantiate) = outerWallsCorners[0];
-                        rotareton = Quaternion.Euler(0f, 0f, 90f);
+                        toInstantiate = outerWallsCorners[0];
+                        rotation = Quaternion.Euler(0f, 0f, 90f);
                     }
                     else if (x == columns && y == -1)
                     {
-                        (toInstantiate) = outerWallsCorners[0];
-                        rotareton = Quaternion.Euler(0f, 0f, 180f);
+                        toInstantiate = outerWallsCorners[0];
+                        rotation = Quaternion.Euler(0f, 0f, 180f);
                     }
                     else
                     {
@@ -132,15 +132,15 @@ public class DungeonLevel : MonoBehaviour
                         toInstantiate = outerWallTiles[Random.Range(0, outerWallTiles.Length)];
                         if (x == columns)
                         {
-                            rotareton = Quaternion.Euler(0f, 0f, 180f);
+                            rotation = Quaternion.Euler(0f, 0f, 180f);
                         }
                         if (y == rows)
                         {
-                            rotareton = Quaternion.Euler(0f, 0f, 270f);
+                            rotation = Quaternion.Euler(0f, 0f, 270f);
                         }
                         if (y == -1)
                         {
-                            rotareton = Quaternion.Euler(0f, 0f, 90f);
+                            rotation = Quaternion.Euler(0f, 0f, 90f);
                         }
                     }
                 }
@@ -169,7 +169,7 @@ public class DungeonLevel : MonoBehaviour
                     {
                         instance = Instantiate(exitToMain, new Vector3(x, y, 0f), Quaternion.identity) as GameObject;
                     } else {
-                        instance = Instantiate(toInstantiate, new Vector3(x, y, 0f), rotareton) as GameObject;
+                        instance = Instantiate(toInstantiate, new Vector3(x, y, 0f), rotation) as GameObject;
                     }
                 }
                 // Instance stays null on the exit cell, because both exits were already parented
@@ -213,7 +213,7 @@ public class DungeonLevel : MonoBehaviour
             //Choose a random tile from tileArray and assign it to tileChoice
             GameObject tileChoice = tileArray[Random.Range(0, tileArray.Length)];
             //Instantiate tileChoice at the position returned by RandomPosition with no change in rotation
-            GameObject instance = Instantiate(tileChoice, randomPosition, Quaternion.identity) as GameObject; ;
+            GameObject instance = Instantiate(tileChoice, randomPosition, Quaternion.identity) as GameObject;
             // Spawned objects are children of this level object, like the floor and edge tiles.
             instance.transform.SetParent(transform);
         }
@@ -253,7 +253,7 @@ public class DungeonLevel : MonoBehaviour
         if (SaveData.currentLevel < 4)
         {
             
-            enemyCount = (SaveData.currentLevel);
+            enemyCount = SaveData.currentLevel;
         } else
         {
             if ((SaveData.currentLevel >= 4) && (SaveData.currentLevel <= 10))
