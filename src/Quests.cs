@@ -443,12 +443,12 @@ public class Quests : MonoBehaviour
 
                 // Back to white; RefreshQuests, reached through FindQuestForButton, turns it green
                 // again if the next quest is already met.
-                ColorBlock quest1ButtonColorsMe = qButton.colors;
+                ColorBlock qButtonColors = qButton.colors;
 
-                quest1ButtonColorsMe.normalColor = Color.white;
-                quest1ButtonColorsMe.highlightedColor = Color.white;
-                quest1ButtonColorsMe.pressedColor = Color.white;
-                qButton.colors = quest1ButtonColorsMe;
+                qButtonColors.normalColor = Color.white;
+                qButtonColors.highlightedColor = Color.white;
+                qButtonColors.pressedColor = Color.white;
+                qButton.colors = qButtonColors;
 
 
                 FindQuestForButton(qButton);
@@ -527,13 +527,13 @@ public class Quests : MonoBehaviour
             if (questsList[qNumber].condition <= conditions[questsList[qNumber].current])
             {
 
-                ColorBlock quest1ButtonColorsMe1 = qButton.colors;
+                ColorBlock qButtonColors = qButton.colors;
 
-                quest1ButtonColorsMe1.normalColor = new Color(0.7f, 0.9f, 0.7f);
-                quest1ButtonColorsMe1.highlightedColor = new Color(0.8f, 1.0f, 0.8f);
-                quest1ButtonColorsMe1.pressedColor = new Color(0.7f, 0.9f, 0.7f);
-                qButton.colors = quest1ButtonColorsMe1;
-                activateQuests.colors = quest1ButtonColorsMe1;
+                qButtonColors.normalColor = new Color(0.7f, 0.9f, 0.7f);
+                qButtonColors.highlightedColor = new Color(0.8f, 1.0f, 0.8f);
+                qButtonColors.pressedColor = new Color(0.7f, 0.9f, 0.7f);
+                qButton.colors = qButtonColors;
+                activateQuests.colors = qButtonColors;
                 paintItWhite = false;
 
             }
