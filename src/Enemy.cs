@@ -69,7 +69,7 @@ public class Enemy : MovingObject
         // other turn.
         if (enemyType == "Toughnut")
         {
-            skipMove = (false);
+            skipMove = false;
         }
 
         //Check if skipMove is true, if so set it to false and skip this turn.
@@ -141,7 +141,7 @@ public class Enemy : MovingObject
 
     //OnCantMove is called if Enemy attempts to move into a space occupied by a Player, it overrides the OnCantMove function of MovingObject 
     //and takes a generic parameter T which we use to pass in the component we expect to encounter, in this case Player
-    protected override void OnCantMove<T>(T Component)
+    protected override void OnCantMove<T>(T component)
     {
         // Limits contact attacks to one per attackRate seconds. Contacts inside that window do
         // nothing.
@@ -151,7 +151,7 @@ public class Enemy : MovingObject
         }
         nextAttack = Time.time + this.attackRate;
         //Set hitPlayer to equal the encountered component.
-        hitPlayer = (Component as Player);
+        hitPlayer = component as Player;
 
         Invoke("setAttackAnimation", 0.1f);
         // Set at once on contact, and cleared only when EnemyAttackDelayed runs.

@@ -107,7 +107,7 @@ public class GameManager : MonoBehaviour
         {
             enemiesPosTaken.Add(new float[]{enemies[i].transform.position.x, enemies[i].transform.position.y});
         }
-        enemiesMoving = (true);
+        enemiesMoving = true;
 
         yield return new WaitForSeconds(turnDelay);
 
