@@ -272,15 +272,15 @@ public class Player : MovingObject
 		if (regenAmount > 0 && SaveData.currentLevel > 3) {
 			
 			//magic armor
-			int magicMulti2 = 1;
+			int magicArmorMulti = 1;
 			if(upgrades.magicWeapon == 1){
-				magicMulti2 = 2;
+				magicArmorMulti = 2;
 			}
 			
 
 			// Example: damage 10 at regen 15 gives 1.5, which floors to 1. Magic armor doubles
 			// that to 3. The heal is never below 1.
-			healAmount = (int)Mathf.Floor(damage * regenAmount / (100f/magicMulti2));
+			healAmount = (int)Mathf.Floor(damage * regenAmount / (100f/magicArmorMulti));
 			if (healAmount < 1) {
 				healAmount = 1;
 			}
