@@ -69,15 +69,15 @@ public class GameManager : MonoBehaviour
     {
         // The camera follows only outside a box from 0 to 2 units right of the player and within 1
         // unit vertically. Only one axis is corrected per frame.
-        if ((player.transform.position.x - camera.transform.position.x > 2))
+        if (player.transform.position.x - camera.transform.position.x > 2)
         {
             camera.transform.position = new Vector3(player.transform.position.x - 2, camera.transform.position.y, -10);
-        } else if ((player.transform.position.x - camera.transform.position.x < 0)) {
+        } else if (player.transform.position.x - camera.transform.position.x < 0) {
             camera.transform.position = new Vector3(player.transform.position.x, camera.transform.position.y, -10);
-        } else if ((player.transform.position.y - camera.transform.position.y > 1))
+        } else if (player.transform.position.y - camera.transform.position.y > 1)
         {
             camera.transform.position = new Vector3(camera.transform.position.x, player.transform.position.y - 1, -10);
-        } else if ((player.transform.position.y - camera.transform.position.y < -1))
+        } else if (player.transform.position.y - camera.transform.position.y < -1)
         {
             camera.transform.position = new Vector3(camera.transform.position.x, player.transform.position.y + 1, -10);
         }
